@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Threading;
-using UHF_Reader.Public;
+using PublicFunction = UhfHidSample.Common;
 
 namespace UHF_Reader
 {

@@ -325,6 +325,46 @@ namespace UhfHidSample
             return false;
         }
 
+        public static bool GetPower(byte[] Power)
+        {
+            if (FunLibrary.UhfGetPower(Power, flagCrc) == true)
+            {
+                return true;
+            }
+            return false;
+        }
+
+        public static bool SetPower(byte power)
+        {
+            if (FunLibrary.UhfSetPower(power, flagCrc) == true)
+            {
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Reads the frequency plan: region, band flag (0: 50 kHz step unit, else 125 kHz), lowest
+        /// frequency (2 bytes), channel count, channel spacing in step units, hop mode.
+        /// </summary>
+        public static bool GetFrequency(byte[] FreRegion, byte[] FreBand, byte[] MinFre, byte[] FreNumber, byte[] FreSpace, byte[] FreHop)
+        {
+            if (FunLibrary.UhfGetFrequency(FreRegion, FreBand, MinFre, FreNumber, FreSpace, FreHop, flagCrc) == true)
+            {
+                return true;
+            }
+            return false;
+        }
+
+        public static bool SetFrequency(byte region, byte Band, byte[] MinFre, byte FreNumber, byte FreSpace, byte FreHop)
+        {
+            if (FunLibrary.UhfSetFrequency(region, Band, MinFre, FreNumber, FreSpace, FreHop, flagCrc) == true)
+            {
+                return true;
+            }
+            return false;
+        }
+
 
         #region BackFunc
         //继续读取
