@@ -35,6 +35,7 @@ namespace UhfHidSample
             this.BtWriteUser = new System.Windows.Forms.Button();
             this.BtVersion = new System.Windows.Forms.Button();
             this.BtClear = new System.Windows.Forms.Button();
+            this.BtSettings = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // BtInventory
@@ -105,11 +106,22 @@ namespace UhfHidSample
             this.BtClear.UseVisualStyleBackColor = true;
             this.BtClear.Click += new System.EventHandler(this.BtClear_Click);
             // 
+            // BtSettings
+            // 
+            this.BtSettings.Location = new System.Drawing.Point(12, 325);
+            this.BtSettings.Name = "BtSettings";
+            this.BtSettings.Size = new System.Drawing.Size(75, 23);
+            this.BtSettings.TabIndex = 7;
+            this.BtSettings.Text = "settings";
+            this.BtSettings.UseVisualStyleBackColor = true;
+            this.BtSettings.Click += new System.EventHandler(this.BtSettings_Click);
+            // 
             // Main
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(549, 331);
+            this.ClientSize = new System.Drawing.Size(549, 360);
+            this.Controls.Add(this.BtSettings);
             this.Controls.Add(this.BtClear);
             this.Controls.Add(this.BtVersion);
             this.Controls.Add(this.RichTBShow);
@@ -121,6 +133,7 @@ namespace UhfHidSample
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "UHF HID SAMPLE EN V1.0.0";
             this.Load += new System.EventHandler(this.Main_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Main_FormClosed);
             this.ResumeLayout(false);
 
         }
@@ -134,5 +147,6 @@ namespace UhfHidSample
         public System.Windows.Forms.Button BtWriteUser;
         private System.Windows.Forms.Button BtVersion;
         private System.Windows.Forms.Button BtClear;
+        private System.Windows.Forms.Button BtSettings;
     }
 }

@@ -163,5 +163,18 @@ namespace UhfHidSample
         {
             RichTBShow.Clear();
         }
+
+        private void BtSettings_Click(object sender, EventArgs e)
+        {
+            using (UHF_Reader.Settings settings = new UHF_Reader.Settings())
+            {
+                settings.ShowDialog(this);
+            }
+        }
+
+        private void Main_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            Common.DisConnectRLM();
+        }
     }
 }
