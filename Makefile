@@ -16,7 +16,7 @@ build:
 test: build
 	dotnet build tests/UhfHidSample.Tests.csproj
 	cp $(BIN)/libUhfReaderHid_API.so $(TEST_BIN)/
-	xvfb-run -a mono $(XUNIT_CONSOLE) $(TEST_BIN)/UhfHidSample.Tests.dll -parallel none -noshadow
+	xvfb-run -a mono $(XUNIT_CONSOLE) $(TEST_BIN)/UhfHidSample.Tests.dll -noshadow
 
 run: build
 	UHF_HID_DEVICES="$(UHF_HID_DEVICES)" mono $(BIN)/UhfHidSample.exe
