@@ -65,6 +65,16 @@ static Tag *next_tag(void)
     return &tags[turn++];
 }
 
+/* A tag command takes the air time, then the next tag answers; NULL and an error when none does. */
+static Tag *answering_tag(unsigned char *error)
+{
+    Tag *t;
+    usleep(100000);
+    if ((t = next_tag()) == NULL)
+        error[0] = ERR_NO_TAG;
+    return t;
+}
+
 /* The UII is the PC word, with the EPC length in words in its top five bits, then the EPC. */
 static void put_uii(const Tag *t, unsigned char *uii, unsigned char *len)
 {
@@ -180,13 +190,8 @@ int UhfReadMaxDataFromSingleTag(unsigned char *pwd, unsigned char bank, unsigned
     Tag *t;
     int start, n;
     (void)pwd; (void)flagCrc;
-    if (!connected)
+    if (!connected || (t = answering_tag(error)) == NULL)
         return 0;
-    usleep(100000);
-    if ((t = next_tag()) == NULL) {
-        error[0] = ERR_NO_TAG;
-        return 0;
-    }
     start = 2 * word_address(ptr);
     if ((bank != 2 && bank != 3) || start >= t->memlen[bank - 2]) {
         error[0] = ERR_OVERFLOW;
@@ -208,13 +213,8 @@ int UhfBlockWriteDataToSingleTag(unsigned char *pwd, unsigned char bank, unsigne
     Tag *t;
     int start, n = 2 * cnt;
     (void)pwd; (void)status; (void)flagCrc;
-    if (!connected)
+    if (!connected || (t = answering_tag(error)) == NULL)
         return 0;
-    usleep(100000);
-    if ((t = next_tag()) == NULL) {
-        error[0] = ERR_NO_TAG;
-        return 0;
-    }
     start = 2 * word_address(ptr);
     if ((bank != 2 && bank != 3) || start + n > t->memlen[bank - 2]) {
         error[0] = ERR_OVERFLOW;
