@@ -40,5 +40,25 @@ namespace UhfHidSample.Tests
                     Assert.Contains("frequency is 920.125 - 924.875 MHz", Find<TextBox>(dialog, "TbShow").Text);
                 });
         }
+
+        [Fact]
+        public void SetFrequencySendsNothingWhileNoRegionIsChosen()
+        {
+            using (ReaderWindow reader = new ReaderWindow("E28011606000020A1B2C3D01 E2801160200074CF085F0301"))
+            {
+                reader.WaitFor("connect success");
+                // A plan that matches none of the dialog's regions: none is chosen when it opens.
+                Assert.True(Common.SetFrequency(0x04, 0x01, new byte[] { 0x70, 0xC6 }, 0x10, 0x04, 0x00));
+                reader.WithSettings(dialog =>
+                {
+                    Assert.Equal(-1, Find<ComboBox>(dialog, "CbFre").SelectedIndex);
+                    Find<Button>(dialog, "BtSetFre").PerformClick();
+                    Assert.EndsWith("set frequency fail\r\n", Find<TextBox>(dialog, "TbShow").Text);
+                });
+                byte[] minFre = new byte[2], number = new byte[1], one = new byte[1];
+                Assert.True(Common.GetFrequency(one, one, minFre, number, one, one));
+                Assert.Equal(new byte[] { 0x70, 0xC6, 0x10 }, new byte[] { minFre[0], minFre[1], number[0] });
+            }
+        }
     }
 }

@@ -77,9 +77,9 @@ namespace UHF_Reader
 
                 string BuadRate;
 
-                // The kHz parts are written without zero padding. For example, 50 kHz shows as
-                // ".50", not ".050". The region strings compared below match this exact text.
-                BuadRate = KminFre + "." + minorfre + " - " + kmaxFre + "." + maxFre + " MHz";
+                // The kHz parts are written with three digits, so 50 kHz shows as ".050". The region
+                // strings compared below match this exact text.
+                BuadRate = KminFre + "." + minorfre.ToString("D3") + " - " + kmaxFre + "." + maxFre.ToString("D3") + " MHz";
 
                 AddTxt("read frequency success, \r\nfrequency is " + BuadRate);
 
@@ -169,7 +169,12 @@ namespace UHF_Reader
         private void BtSetFre_Click(object sender, EventArgs e)
         {
             int FreRegion = CbFre.SelectedIndex;
-            // SelectedIndex is -1 when nothing is chosen, and unchecked makes that 0xFF.
+            // SelectedIndex is -1 when nothing is chosen: nothing is sent until both are chosen.
+            if (FreRegion < 0 || CbHop.SelectedIndex < 0)
+            {
+                AddTxt("set frequency fail");
+                return;
+            }
             byte FreHop = unchecked((byte)CbHop.SelectedIndex);
 
             byte region = 0x04;
@@ -184,8 +189,7 @@ namespace UHF_Reader
             byte[] getHop = new byte[1];
 
             #region initial parameter setting
-            // The case numbers must stay in step with the item order in CbFre. If no entry is
-            // selected, no case runs and the defaults above are sent.
+            // The case numbers must stay in step with the item order in CbFre.
             switch (FreRegion)
             {
                 case 0://China 920~925MHz
@@ -288,7 +292,7 @@ namespace UHF_Reader
 
                     maxFre = (minorfre + stepfre) % 1000;
 
-                    string BuadRate = Convert.ToString(KminFre + "." + minorfre + " - " + kmaxFre + "." + maxFre + " MHz");
+                    string BuadRate = Convert.ToString(KminFre + "." + minorfre.ToString("D3") + " - " + kmaxFre + "." + maxFre.ToString("D3") + " MHz");
                     AddTxt("read frequency success, \r\nfrequency is " + BuadRate);
                 }
                 else

@@ -13,8 +13,7 @@ namespace UhfHidSample
 
         /// <summary>
         /// Runs once when the form loads. It looks for HID devices and connects to the first one
-        /// found. If none are found, the form is closed, but the rest of the handler still runs
-        /// against the empty slot.
+        /// found. If none are found, the form is closed.
         /// </summary>
         private void Main_Load(object sender, EventArgs e)
         {
@@ -25,6 +24,7 @@ namespace UhfHidSample
             {
                 MessageBox.Show("no hid devices");
                 Close();
+                return;
             }
             // Common is set up before any background thread starts, because the loop threads post
             // their log lines and button labels through this reference.
@@ -47,6 +47,8 @@ namespace UhfHidSample
             // means a loop is running.
             if (BtInventory.Text == "inventory")
             {
+                if (Common.EPCThread != null && Common.EPCThread.IsAlive)
+                    return;
                 if (Common.Inventory(0x01, Common.bQ))
                 {
                     BtInventory.Text = "stop";
@@ -78,13 +80,14 @@ namespace UhfHidSample
         {
             if (BtReadTid.Text == "read TID")
             {
+                if (Common.EPCThread != null && Common.EPCThread.IsAlive)
+                    return;
                 AddToShow("reading TID");
                 BtReadTid.Text = "stop";
                 // LoopEnable is set before Start, because the worker is a do/while loop that
                 // checks it only after each pass.
                 Common.LoopEnable = true;
-                // EPCThread is shared by every loop. Starting a second loop while one runs
-                // overwrites it and shares the same LoopEnable.
+                // EPCThread is shared by every loop, so a loop starts only when no other runs.
                 Common.EPCThread = new Thread(Common.ReadTidThread);
                 Common.EPCThread.IsBackground = true;
                 Common.EPCThread.Start();
@@ -99,6 +102,8 @@ namespace UhfHidSample
         {
             if (BtReadUser.Text == "read USER")
             {
+                if (Common.EPCThread != null && Common.EPCThread.IsAlive)
+                    return;
                 AddToShow("reading USER");
                 BtReadUser.Text = "stop";
                 Common.LoopEnable = true;
@@ -116,6 +121,8 @@ namespace UhfHidSample
         {
             if (BtWriteUser.Text == "write USER")
             {
+                if (Common.EPCThread != null && Common.EPCThread.IsAlive)
+                    return;
                 AddToShow("writing USER");
                 BtWriteUser.Text = "stop";
                 Common.LoopEnable = true;
