@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Threading;
-using PublicFunction = UhfHidSample.Common;
+using UhfHidSample;
 
 namespace UHF_Reader
 {
@@ -17,7 +17,7 @@ namespace UHF_Reader
             //power
             byte[] Power = new byte[1];
            
-            if(PublicFunction.GetPower(Power))
+            if(Common.GetPower(Power))
             {
                 TbPower.Text = Convert.ToString(Power[0]);
                 // The track bar runs from 0 to 20 and stands for 10 to 30 dBm, so 10 is subtracted
@@ -39,7 +39,7 @@ namespace UHF_Reader
             byte[] FreBand = new byte[1];
             byte[] FreNumber = new byte[1];
             byte[] FreHop = new byte[1];
-            if(PublicFunction.GetFrequency(FreRegion, MaxFre, MinFre, FreBand, FreNumber, FreHop))
+            if(Common.GetFrequency(FreRegion, MaxFre, MinFre, FreBand, FreNumber, FreHop))
             {
                 int KminFre = 0;
 
@@ -143,13 +143,13 @@ namespace UHF_Reader
             // Map the slider position back to dBm; position 0 is 10 dBm.
             byte power = Convert.ToByte(trackBarPower.Value + 10); ;
 
-            if (PublicFunction.SetPower(power))
+            if (Common.SetPower(power))
             {
                 AddTxt("set power success");
                 // Wait briefly before reading back, so the displayed power is the value the reader
                 // reports, not the value that was requested.
                 Thread.Sleep(200);
-                if (PublicFunction.GetPower(read_Power))
+                if (Common.GetPower(read_Power))
                 {
                     TbPower.Text = Convert.ToString(read_Power[0]);
                     trackBarPower.Value = read_Power[0] - 10;
@@ -261,13 +261,13 @@ namespace UHF_Reader
             }
             #endregion
             
-            if (PublicFunction.SetFrequency(region, Band, MinFre, FreNumber, FreSpace, FreHop))
+            if (Common.SetFrequency(region, Band, MinFre, FreNumber, FreSpace, FreHop))
             {
                 AddTxt("set frequency success");
                 Thread.Sleep(200);
                 // MinFre is reused here, so the read overwrites the bytes that were just sent. The
                 // argument order is also different from the read in Settings_Load.
-                if (PublicFunction.GetFrequency(getFreRegion, getBand, MinFre, getFreNumber, getFreSpace, getHop))
+                if (Common.GetFrequency(getFreRegion, getBand, MinFre, getFreNumber, getFreSpace, getHop))
                 {
                     int KminFre = 0;
 
