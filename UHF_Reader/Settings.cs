@@ -35,53 +35,53 @@ namespace UHF_Reader
             //frequency
             byte[] FreRegion = new byte[1];
             byte[] MinFre = new byte[2];
-            byte[] MaxFre = new byte[1];
             byte[] FreBand = new byte[1];
             byte[] FreNumber = new byte[1];
+            byte[] FreSpace = new byte[1];
             byte[] FreHop = new byte[1];
-            if(Common.GetFrequency(FreRegion, MaxFre, MinFre, FreBand, FreNumber, FreHop))
+            if(Common.GetFrequency(FreRegion, FreBand, MinFre, FreNumber, FreSpace, FreHop))
             {
-                int KminFre = 0;
+                int minFreMhz = 0;
 
-                int minorfre = 0;
-                int stepfre = 0;
+                int minFreKhz = 0;
+                int spanKhz = 0;
 
-                int kmaxFre = 0;
-                int maxFre = 0;
+                int maxFreMhz = 0;
+                int maxFreKhz = 0;
 
                 // The integer MHz part is the first byte times 8 plus the top 3 bits of the second
                 // byte; the low 5 bits are a kHz step count. With 0x70, 0xC6: 112*8 + 6 = 902 MHz,
                 // and 0xC6 & 0x1F = 6.
-                KminFre = (MinFre[0] << 3) + (MinFre[1] >> 5);
+                minFreMhz = (MinFre[0] << 3) + (MinFre[1] >> 5);
 
                 // The step unit depends on this flag: 50 kHz when it is 0, otherwise 125 kHz. With
-                // 125 kHz and 6 steps, minorfre = 750, so the lower edge reads 902.750 MHz.
-                if (MaxFre[0] == 0)
+                // 125 kHz and 6 steps, minFreKhz = 750, so the lower edge reads 902.750 MHz.
+                if (FreBand[0] == 0)
                 {
-                    minorfre = 50 * (MinFre[1] & 0x1F);
+                    minFreKhz = 50 * (MinFre[1] & 0x1F);
                     // The span is (count - 1) spacings, because the first channel already sits at
                     // the lower edge. A count of 0 makes the span negative.
-                    stepfre = 50 * FreNumber[0] * (FreBand[0] - 1);
+                    spanKhz = 50 * FreSpace[0] * (FreNumber[0] - 1);
                 }
                 else
                 {
-                    minorfre = 125 * (MinFre[1] & 0x1F);
-                    stepfre = 125 * FreNumber[0] * (FreBand[0] - 1);
+                    minFreKhz = 125 * (MinFre[1] & 0x1F);
+                    spanKhz = 125 * FreSpace[0] * (FreNumber[0] - 1);
                 }
 
                 // Any carry past 1000 kHz moves into the MHz part. For example, 750 + 125*4*50 =
                 // 25750 kHz gives 902 + 25 = 927 MHz and 750 kHz left over, which is 927.750 MHz.
-                kmaxFre = KminFre + (minorfre + stepfre) / 1000;
+                maxFreMhz = minFreMhz + (minFreKhz + spanKhz) / 1000;
 
-                maxFre = (minorfre + stepfre) % 1000;
+                maxFreKhz = (minFreKhz + spanKhz) % 1000;
 
-                string BuadRate;
+                string FreRange;
 
                 // The kHz parts are written with three digits, so 50 kHz shows as ".050". The region
                 // strings compared below match this exact text.
-                BuadRate = KminFre + "." + minorfre.ToString("D3") + " - " + kmaxFre + "." + maxFre.ToString("D3") + " MHz";
+                FreRange = minFreMhz + "." + minFreKhz.ToString("D3") + " - " + maxFreMhz + "." + maxFreKhz.ToString("D3") + " MHz";
 
-                AddTxt("read frequency success, \r\nfrequency is " + BuadRate);
+                AddTxt("read frequency success, \r\nfrequency is " + FreRange);
 
                 // Values above 1 all select the third hop entry, "Descending".
                 if (FreHop[0] == 0x00)
@@ -110,23 +110,23 @@ namespace UHF_Reader
                 {
                     CbFre.SelectedIndex = 2;
                 }
-                else if (BuadRate == "902.750 - 927.750 MHz")
+                else if (FreRange == "902.750 - 927.750 MHz")
                 {
                     CbFre.SelectedIndex = 3;
                 }
-                else if (BuadRate == "922.750 - 927.750 MHz")
+                else if (FreRange == "922.750 - 927.750 MHz")
                 {
                     CbFre.SelectedIndex = 4;
                 }
-                else if (BuadRate == "917.300 - 920.900 MHz")
+                else if (FreRange == "917.300 - 920.900 MHz")
                 {
                     CbFre.SelectedIndex = 5;
                 }
-                else if (BuadRate == "902.750 - 906.750 MHz")
+                else if (FreRange == "902.750 - 906.750 MHz")
                 {
                     CbFre.SelectedIndex = 6;
                 }
-                else if (BuadRate == "915.750 - 927.750 MHz")
+                else if (FreRange == "915.750 - 927.750 MHz")
                 {
                     CbFre.SelectedIndex = 7;
                 }
@@ -265,35 +265,34 @@ namespace UHF_Reader
             {
                 AddTxt("set frequency success");
                 Thread.Sleep(200);
-                // MinFre is reused here, so the read overwrites the bytes that were just sent. The
-                // argument order is also different from the read in Settings_Load.
+                // MinFre is reused here, so the read overwrites the bytes that were just sent.
                 if (Common.GetFrequency(getFreRegion, getBand, MinFre, getFreNumber, getFreSpace, getHop))
                 {
-                    int KminFre = 0;
+                    int minFreMhz = 0;
 
-                    int minorfre = 0;
-                    int stepfre = 0;
+                    int minFreKhz = 0;
+                    int spanKhz = 0;
 
-                    int kmaxFre = 0;
-                    int maxFre = 0;
+                    int maxFreMhz = 0;
+                    int maxFreKhz = 0;
 
-                    KminFre = (MinFre[0] << 3) + (MinFre[1] >> 5);
+                    minFreMhz = (MinFre[0] << 3) + (MinFre[1] >> 5);
                     if (getBand[0] == 0x00)
                     {
-                        minorfre = 50 * (MinFre[1] & 0x1F);
-                        stepfre = 50 * getFreSpace[0] * (getFreNumber[0] - 1);
+                        minFreKhz = 50 * (MinFre[1] & 0x1F);
+                        spanKhz = 50 * getFreSpace[0] * (getFreNumber[0] - 1);
                     }
                     else
                     {
-                        minorfre = 125 * (MinFre[1] & 0x1F);
-                        stepfre = 125 * getFreSpace[0] * (getFreNumber[0] - 1);
+                        minFreKhz = 125 * (MinFre[1] & 0x1F);
+                        spanKhz = 125 * getFreSpace[0] * (getFreNumber[0] - 1);
                     }
-                    kmaxFre = KminFre + (minorfre + stepfre) / 1000;
+                    maxFreMhz = minFreMhz + (minFreKhz + spanKhz) / 1000;
 
-                    maxFre = (minorfre + stepfre) % 1000;
+                    maxFreKhz = (minFreKhz + spanKhz) % 1000;
 
-                    string BuadRate = Convert.ToString(KminFre + "." + minorfre.ToString("D3") + " - " + kmaxFre + "." + maxFre.ToString("D3") + " MHz");
-                    AddTxt("read frequency success, \r\nfrequency is " + BuadRate);
+                    string FreRange = Convert.ToString(minFreMhz + "." + minFreKhz.ToString("D3") + " - " + maxFreMhz + "." + maxFreKhz.ToString("D3") + " MHz");
+                    AddTxt("read frequency success, \r\nfrequency is " + FreRange);
                 }
                 else
                 {
