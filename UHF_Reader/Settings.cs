@@ -141,7 +141,7 @@ namespace UHF_Reader
         {
             byte[] read_Power = new byte[1];
             // Map the slider position back to dBm; position 0 is 10 dBm.
-            byte power = Convert.ToByte(trackBarPower.Value + 10); ;
+            byte power = Convert.ToByte(trackBarPower.Value + 10);
 
             if (Common.SetPower(power))
             {
@@ -175,7 +175,7 @@ namespace UHF_Reader
                 AddTxt("set frequency fail");
                 return;
             }
-            byte FreHop = unchecked((byte)CbHop.SelectedIndex);
+            byte FreHop = (byte)CbHop.SelectedIndex;
 
             byte region = 0x04;
             byte[] MinFre = new byte[2];
@@ -291,7 +291,7 @@ namespace UHF_Reader
 
                     maxFreKhz = (minFreKhz + spanKhz) % 1000;
 
-                    string FreRange = Convert.ToString(minFreMhz + "." + minFreKhz.ToString("D3") + " - " + maxFreMhz + "." + maxFreKhz.ToString("D3") + " MHz");
+                    string FreRange = minFreMhz + "." + minFreKhz.ToString("D3") + " - " + maxFreMhz + "." + maxFreKhz.ToString("D3") + " MHz";
                     AddTxt("read frequency success, \r\nfrequency is " + FreRange);
                 }
                 else
