@@ -19,7 +19,7 @@ namespace UhfHidSample
         public delegate void ChangeBtLable(string name, string txt);
 
         /// <summary>
-        /// Name of the native reader library, presumably used by FunLibrary for its imports.
+        /// Name of the native reader library that FunLibrary imports from.
         /// </summary>
         public const string API_Path = "UhfReaderHid_API.dll";  //API路径
 
@@ -39,7 +39,7 @@ namespace UhfHidSample
         /// </summary>
         public static bool LoopEnable = false;   //循环读标签
         static public System.IntPtr hCom;      //串口
-        public static Main PublicDM = null;
+        public static Main MainForm = null;
         public static Thread EPCThread = null;  //盘点EPC线程
         
         #endregion
@@ -214,26 +214,26 @@ namespace UhfHidSample
             // Runs on the UI thread through BeginInvoke from a worker. Unknown names are ignored.
             if (name == "BtInventory")
             {
-                PublicDM.BtInventory.Text = txt;
-                PublicDM.BtInventory.Refresh();
+                MainForm.BtInventory.Text = txt;
+                MainForm.BtInventory.Refresh();
             }
 
             if (name == "BtReadTid")
             {
-                PublicDM.BtReadTid.Text = txt;
-                PublicDM.BtReadTid.Refresh();
+                MainForm.BtReadTid.Text = txt;
+                MainForm.BtReadTid.Refresh();
             }
 
             if (name == "BtReadUser")
             {
-                PublicDM.BtReadUser.Text = txt;
-                PublicDM.BtReadUser.Refresh();
+                MainForm.BtReadUser.Text = txt;
+                MainForm.BtReadUser.Refresh();
             }
 
             if (name == "BtWriteUser")
             {
-                PublicDM.BtWriteUser.Text = txt;
-                PublicDM.BtWriteUser.Refresh();
+                MainForm.BtWriteUser.Text = txt;
+                MainForm.BtWriteUser.Refresh();
             }
 
 
@@ -373,8 +373,8 @@ namespace UhfHidSample
             string str = "";
             byte[] uUiiLen = new byte[1];
             byte[] uUii = new byte[255];
-            Common.AddShow dd = new Common.AddShow(PublicDM.AddToShow);
-            Common.ChangeBtLable dy = new Common.ChangeBtLable(ChangeLable);
+            Common.AddShow addShow = new Common.AddShow(MainForm.AddToShow);
+            Common.ChangeBtLable changeLable = new Common.ChangeBtLable(ChangeLable);
             int ret = 0;
             do
             {
@@ -387,12 +387,12 @@ namespace UhfHidSample
                 {
                     System.Media.SystemSounds.Asterisk.Play();
                     str = Common.BytesToHexString(uUii, uUiiLen[0]);
-                    PublicDM.BeginInvoke(dd, new object[] { "UII:" + str });
+                    MainForm.BeginInvoke(addShow, new object[] { "UII:" + str });
                 }
                 else if (ret == 2)
                 {
-                    PublicDM.BeginInvoke(dd, new object[] { "inventory stopped" });
-                    PublicDM.BeginInvoke(dy, new object[] { "BtInventory", "inventory" });
+                    MainForm.BeginInvoke(addShow, new object[] { "inventory stopped" });
+                    MainForm.BeginInvoke(changeLable, new object[] { "BtInventory", "inventory" });
                     // Clearing the flag here is what ends the loop. The stop button only sends the
                     // command and does not touch LoopEnable.
                     Common.LoopEnable = false;
@@ -420,13 +420,13 @@ namespace UhfHidSample
             byte[] uiilen = new byte[1];  //UII长度
             byte[] error = new byte[1];//错误信息
 
-            string str8 = "";
-            string str9 = "";
+            string dataStr = "";
+            string uiiStr = "";
             string errorstr = "";
 
 
-            Common.AddShow dd = new Common.AddShow(PublicDM.AddToShow);
-            Common.ChangeBtLable dy = new Common.ChangeBtLable(ChangeLable);
+            Common.AddShow addShow = new Common.AddShow(MainForm.AddToShow);
+            Common.ChangeBtLable changeLable = new Common.ChangeBtLable(ChangeLable);
 
             do
             {
@@ -436,10 +436,10 @@ namespace UhfHidSample
 
                     // datalen is a big-endian byte count, so { 0x00, 0x0C } means 12 bytes and
                     // gives 24 hex digits. readdata holds 256 bytes.
-                    str8 = Common.BytesToHexString(readdata, (datalen[0] << 8) + datalen[1]);
-                    str9 = Common.BytesToHexString(uii, uiilen[0]);
+                    dataStr = Common.BytesToHexString(readdata, (datalen[0] << 8) + datalen[1]);
+                    uiiStr = Common.BytesToHexString(uii, uiilen[0]);
 
-                    PublicDM.BeginInvoke(dd, new object[] { "read TID success，UII:" + str9 + "，TID:" + str8 + "" });
+                    MainForm.BeginInvoke(addShow, new object[] { "read TID success，UII:" + uiiStr + "，TID:" + dataStr + "" });
                 }
                 else
                 {
@@ -462,13 +462,13 @@ namespace UhfHidSample
                         errorstr = "other error";
                     }
 
-                    PublicDM.BeginInvoke(dd, new object[] { "read TID fail, error is " + errorstr + "" });
+                    MainForm.BeginInvoke(addShow, new object[] { "read TID fail, error is " + errorstr + "" });
                 }
             } while (Common.LoopEnable);
             // Reached after LoopEnable is cleared. The label is reset here, not by the click
             // handler.
-            PublicDM.BeginInvoke(dd, new object[] { "reading TID stopped" });
-            PublicDM.BeginInvoke(dy, new object[] { "BtReadTid", "read TID" });
+            MainForm.BeginInvoke(addShow, new object[] { "reading TID stopped" });
+            MainForm.BeginInvoke(changeLable, new object[] { "BtReadTid", "read TID" });
 
             if (Common.EPCThread != null)
                 Common.EPCThread.Abort();
@@ -487,12 +487,12 @@ namespace UhfHidSample
             byte[] uiilen = new byte[1];  //UII长度
             byte[] error = new byte[1];//错误信息
 
-            string str8 = "";
-            string str9 = "";
+            string dataStr = "";
+            string uiiStr = "";
             string errorstr = "";
 
-            Common.AddShow dd = new Common.AddShow(PublicDM.AddToShow);
-            Common.ChangeBtLable dy = new Common.ChangeBtLable(ChangeLable);
+            Common.AddShow addShow = new Common.AddShow(MainForm.AddToShow);
+            Common.ChangeBtLable changeLable = new Common.ChangeBtLable(ChangeLable);
 
             do
             {
@@ -501,10 +501,10 @@ namespace UhfHidSample
                 {
                     System.Media.SystemSounds.Asterisk.Play();
 
-                    str8 = Common.BytesToHexString(readdata, (datalen[0] << 8) + datalen[1]);
-                    str9 = Common.BytesToHexString(uii, uiilen[0]);
+                    dataStr = Common.BytesToHexString(readdata, (datalen[0] << 8) + datalen[1]);
+                    uiiStr = Common.BytesToHexString(uii, uiilen[0]);
 
-                    PublicDM.BeginInvoke(dd, new object[] { "read USER success, UII:" + str9 + ", USER:" + str8 + "" });
+                    MainForm.BeginInvoke(addShow, new object[] { "read USER success, UII:" + uiiStr + ", USER:" + dataStr + "" });
                 }
                 else
                 {
@@ -525,12 +525,12 @@ namespace UhfHidSample
                         errorstr = "other error";
                     }
 
-                    PublicDM.BeginInvoke(dd, new object[] { "read USER fail, error is " + errorstr + "" });
+                    MainForm.BeginInvoke(addShow, new object[] { "read USER fail, error is " + errorstr + "" });
                 }
 
             } while (Common.LoopEnable);
-            PublicDM.BeginInvoke(dd, new object[] { "reading USER stopped" });
-            PublicDM.BeginInvoke(dy, new object[] { "BtReadUser", "read USER" });
+            MainForm.BeginInvoke(addShow, new object[] { "reading USER stopped" });
+            MainForm.BeginInvoke(changeLable, new object[] { "BtReadUser", "read USER" });
 
             if (Common.EPCThread != null)
                 Common.EPCThread.Abort();
@@ -549,12 +549,12 @@ namespace UhfHidSample
             byte[] error = new byte[1];//错误信息
             byte[] writelen = new byte[2];  //写成功几字节
 
-            string str8 = "";
-            string str9 = "";
+            string dataStr = "";
+            string uiiStr = "";
             string errorstr = "";
 
-            Common.AddShow dd = new Common.AddShow(PublicDM.AddToShow);
-            Common.ChangeBtLable dy = new Common.ChangeBtLable(ChangeLable);
+            Common.AddShow addShow = new Common.AddShow(MainForm.AddToShow);
+            Common.ChangeBtLable changeLable = new Common.ChangeBtLable(ChangeLable);
             System.Random rd = new Random();
             byte[] writedata = new byte[8];
             do
@@ -569,11 +569,11 @@ namespace UhfHidSample
                 {
                     System.Media.SystemSounds.Asterisk.Play();
 
-                    str9 = Common.BytesToHexString(uii, uiilen[0]);
-                    str8 = Common.BytesToHexString(writedata, (wcnt << 1));
+                    uiiStr = Common.BytesToHexString(uii, uiilen[0]);
+                    dataStr = Common.BytesToHexString(writedata, (wcnt << 1));
                     Console.WriteLine("random2 = " + BytesToHexString(writedata, (wcnt << 1)));
 
-                    PublicDM.BeginInvoke(dd, new object[] { "write USER success, UII:" + str9 + ", data is " + str8 + "" });
+                    MainForm.BeginInvoke(addShow, new object[] { "write USER success, UII:" + uiiStr + ", data is " + dataStr + "" });
 
                 }
                 else
@@ -595,12 +595,12 @@ namespace UhfHidSample
                         errorstr = "other error";
                     }
 
-                    PublicDM.BeginInvoke(dd, new object[] { "write USER fail, error is " + errorstr + "" });
+                    MainForm.BeginInvoke(addShow, new object[] { "write USER fail, error is " + errorstr + "" });
                 }
 
             } while (Common.LoopEnable);
-            PublicDM.BeginInvoke(dd, new object[] { "writing USER stopped" });
-            PublicDM.BeginInvoke(dy, new object[] { "BtWriteUser", "write USER" });
+            MainForm.BeginInvoke(addShow, new object[] { "writing USER stopped" });
+            MainForm.BeginInvoke(changeLable, new object[] { "BtWriteUser", "write USER" });
             if (Common.EPCThread != null)
                 Common.EPCThread.Abort();
         }

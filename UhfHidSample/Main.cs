@@ -28,10 +28,10 @@ namespace UhfHidSample
             }
             // Common is set up before any background thread starts, because the loop threads post
             // their log lines and button labels through this reference.
-            Common.PublicDM = this;
-            bool flgBt;  //已连接
-            flgBt = Common.ConnectRLM(hids[0]); //连接
-            if (flgBt == true)
+            Common.MainForm = this;
+            bool connected;  //已连接
+            connected = Common.ConnectRLM(hids[0]); //连接
+            if (connected == true)
             {
                 AddToShow("connect success");
             }
@@ -138,16 +138,16 @@ namespace UhfHidSample
 
         private void BtVersion_Click(object sender, EventArgs e)
         {
-            string errInfo = "";
+            string versionInfo = "";
             byte[] bSerial = new byte[6];
             byte[] bVersion = new byte[3];
             if ( Common.GetVersion(bSerial,bVersion))
             {
                 // bSerial holds 6 bytes, shown as 12 hex digits. The three version bytes are shown
                 // in decimal, so { 1, 2, 10 } becomes "1.2.10".
-                errInfo = errInfo + "hardware version:" + Common.BytesToHexString(bSerial, 6) + "\n"
+                versionInfo = versionInfo + "hardware version:" + Common.BytesToHexString(bSerial, 6) + "\n"
                             + "software version:" + bVersion[0].ToString()+"."+ bVersion[1].ToString() + "."+bVersion[2].ToString() + "\n";
-                AddToShow("product information:\n" + errInfo);
+                AddToShow("product information:\n" + versionInfo);
             }
 
             else
