@@ -194,9 +194,7 @@ namespace UhfHidSample
         /// </summary>
         public static int ReadInventory(byte[] uLenUii, byte[] uUii)
         {
-            int ret=0;            
-            ret = FunLibrary.UhfReadInventory(uLenUii, uUii);  // 读EPC           
-            return ret;
+            return FunLibrary.UhfReadInventory(uLenUii, uUii);  // 读EPC
         }
 
         public static void SendStopCmd()

@@ -18,8 +18,7 @@ namespace UhfHidSample
         private void Main_Load(object sender, EventArgs e)
         {
             string[] hids = new string[32];
-            int len=0;
-            len = Common.SearchHids(ref hids);
+            int len = Common.SearchHids(ref hids);
             if(len==0)
             {
                 MessageBox.Show("no hid devices");
@@ -29,8 +28,7 @@ namespace UhfHidSample
             // Common is set up before any background thread starts, because the loop threads post
             // their log lines and button labels through this reference.
             Common.MainForm = this;
-            bool connected;  //已连接
-            connected = Common.ConnectRLM(hids[0]); //连接
+            bool connected = Common.ConnectRLM(hids[0]); //连接
             if (connected == true)
             {
                 AddToShow("connect success");
